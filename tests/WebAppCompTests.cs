@@ -1,6 +1,9 @@
 using System;
+using System.Configuration;
+using System.Data.Common;
 using System.IO;
 using System.Linq;
+using System.Web.Security;
 using System.Xml;
 
 using LiteBlog.BlogEngine;
@@ -100,6 +103,46 @@ namespace LiteBlog.Tests
             XmlDocument doc = new XmlDocument();
             doc.Load(WebAppData.Path);
             Assert.Equal("kept", doc.SelectSingleNode("/Web/Extra").InnerText);
+        }
+
+        private static void Execute(DbConnection connection, string sql, string userName)
+        {
+            DbCommand command = connection.CreateCommand();
+            command.CommandText = sql;
+            DbParameter parameter = command.CreateParameter();
+            parameter.ParameterName = "@name";
+            parameter.Value = userName;
+            command.Parameters.Add(parameter);
+            command.ExecuteNonQuery();
+        }
+
+        [Fact]
+        public void GetAuthorsFromMembershipRebuildsTheAuthors()
+        {
+            // Mono's membership store: apply the schema and start from no users
+            ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings["LocalSqliteServer"];
+            DbProviderFactory factory = DbProviderFactories.GetFactory(settings.ProviderName);
+            using (DbConnection connection = factory.CreateConnection())
+            {
+                connection.ConnectionString = settings.ConnectionString;
+                connection.Open();
+                Execute(connection, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Membership.sql")), null);
+                Execute(connection, "DELETE FROM Users", null);
+                MembershipCreateStatus status;
+                Membership.CreateUser("ann", "secret#1", "ann@member", "q", "a", true, out status);
+                Assert.Equal(MembershipCreateStatus.Success, status);
+                Membership.CreateUser("carl", "secret#2", "carl@member", "q", "a", true, out status);
+                Assert.Equal(MembershipCreateStatus.Success, status);
+                Execute(connection, "UPDATE Users SET IsLockedOut = 1 WHERE Username = @name", "carl");
+            }
+            var authors = WebAppComp.GetAuthorsFromMembership();
+            Assert.Equal(new[] { "ann", "carl" }, authors.Select(a => a.ID));
+            Assert.Equal("Ann", authors[0].Name);
+            Assert.Equal(new[] { "ann@member", "carl@member" }, authors.Select(a => a.Email));
+            Assert.Equal(new[] { false, true }, authors.Select(a => a.Locked));
+            var saved = Reload().Authors;
+            Assert.Equal(authors.Select(a => a.ID + a.Email + a.Locked), saved.Select(a => a.ID + a.Email + a.Locked));
+            Assert.Equal("Ann", saved[0].Name);
         }
 
         [Theory]
