@@ -59,6 +59,7 @@ namespace LiteBlog.Tests
             Assert.Null(WebAppComp.GetAuthor("carl"));
             Assert.Equal("Ann", WebAppComp.GetAuthorName("ann"));
             Assert.Equal("", WebAppComp.GetAuthorName(""));
+            Assert.Equal("", WebAppComp.GetAuthorName("carl"));
         }
 
         [Fact]

@@ -26,9 +26,9 @@ namespace LiteBlog.BlogEngine
 
         public static string GetAuthorName(string authorID)
         {
-            // An empty ID gives an empty name. An unknown ID makes GetAuthor return null, and
-            // reading Name on it throws.
-            return (authorID == "" ? "" : GetAuthor(authorID).Name);
+            // An empty ID, or one not in the list (e.g. a deleted author), gives an empty name.
+            Author author = GetAuthor(authorID);
+            return (authorID == "" || author == null ? "" : author.Name);
         }
 
         public static List<Author> GetAuthorsFromMembership()
