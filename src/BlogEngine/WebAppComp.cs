@@ -27,8 +27,8 @@ namespace LiteBlog.BlogEngine
         public static string GetAuthorName(string authorID)
         {
             // An empty ID, or one not in the list (e.g. a deleted author), gives an empty name.
-            Author author = GetAuthor(authorID);
-            return (authorID == "" || author == null ? "" : author.Name);
+            Author author = (authorID == "" ? null : GetAuthor(authorID));
+            return (author == null ? "" : author.Name);
         }
 
         public static List<Author> GetAuthorsFromMembership()
