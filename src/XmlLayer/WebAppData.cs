@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Xml;
 
 using LiteBlog.Common;
@@ -8,7 +9,7 @@ namespace LiteBlog.XmlLayer
     /// <summary>
     /// data context - implementation for xml layer
     /// </summary>
-    public class WebAppData : LiteBlog.Common.IWebAppData
+    public class WebAppData : IWebAppData
     {
         #region private members
         /// <summary>
@@ -29,7 +30,7 @@ namespace LiteBlog.XmlLayer
         /// Reads Web.xml fresh on each call. Any failure is logged and then rethrown as an
         /// ApplicationException, so callers never receive the raw exception.
         /// </summary>
-        public LiteBlog.Common.WebApp Load()
+        public WebApp Load()
         {
             WebApp app = new WebApp();
             // load file
@@ -56,7 +57,7 @@ namespace LiteBlog.XmlLayer
                 // empty Authors element therefore gives an empty author list.
                 if (nodeAuthors != null)
                 {
-                    System.Collections.Generic.List<Author> authors = new System.Collections.Generic.List<Author>();
+                    List<Author> authors = new List<Author>();
                     Author author;
                     foreach (XmlNode node in nodeAuthors)
                     {
