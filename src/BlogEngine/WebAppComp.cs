@@ -104,10 +104,10 @@ namespace LiteBlog.BlogEngine
             Save(webApp);
         }
 
-        public static void DeleteAuthor(string author)
+        public static void DeleteAuthor(string authorID)
         {
             WebApp webApp = GetWebApp();
-            var authors = webApp.Authors.Where(auth => auth.ID == author);
+            var authors = webApp.Authors.Where(auth => auth.ID == authorID);
             // An unknown ID passes null to Remove, which removes nothing. The file is still saved.
             webApp.Authors.Remove(authors.FirstOrDefault());
             Save(webApp);
